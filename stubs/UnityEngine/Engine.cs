@@ -20,11 +20,12 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// Start on what is new, Update on everything, then triggers, animation events, destroys
-        /// and a scene load.
+        /// A scene load asked for between frames, Start on what is new, Update on everything, then
+        /// triggers, animation events, destroys and a scene load asked for during the frame.
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
+            SceneManager.LoadPending();
             Time.deltaTime = deltaTime;
             clock += deltaTime;
             Input.NextFrame();

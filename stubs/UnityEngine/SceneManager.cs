@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: scenes are builders that the host registers; a load removes
-// every object at the end of the frame and runs the builder again.
+// every object and runs the builder again.
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +19,8 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Loads the scene at the end of the frame.
+        /// Loads the scene at the end of this frame, or at the start of the next one when called
+        /// between frames.
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
