@@ -8,7 +8,6 @@ using UnityEngine.UI;
 
 SceneManager.AddScene(0, GameStart.BuildScene);
 SceneManager.LoadScene(0);
-Engine.RunFrame(0.02f);
 
 string line;
 

@@ -206,6 +206,8 @@ public static class GameStart
 
         CharacterController hitbox = obj.AddComponent<CharacterController>();
         hitbox.center = new Vector3(0, 1, 0);
+        hitbox.height = 2;
+        hitbox.radius = 0.5f;
         entity.hitbox = hitbox;
 
         entity.health = obj.AddComponent<Health>();

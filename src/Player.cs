@@ -71,11 +71,9 @@ public class Player : Entity
             }
         }
 
-        // Space aims at the exit's local position as if it were a world point, which only matches
-        // when the room is at the origin.
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            Vector3 pos = room.currentExit.transform.localPosition;
+            Vector3 pos = room.currentExit.transform.position;
 
             pos.y = 0;
 
@@ -126,7 +124,15 @@ public class Player : Entity
             {
                 // Final damage is multiplied by the player's level, so level 3 with base 2 deals
                 // 6.
+                int count = room.enemies.Count;
+
                 room.enemies[i].health.ModifyHealth(-damageToEntity * level, damageToColor);
+
+                // A killed enemy leaves the list, so the next one now stands at this index.
+                if (room.enemies.Count < count)
+                {
+                    i--;
+                }
             }
         }
 

@@ -59,4 +59,71 @@ public class DungeonGenerationTests
             }
         }
     }
+
+    [Fact]
+    public void PlayerWalksOutOfEachClearedRoomAndTheOldestGoesBackToThePool()
+    {
+        Player player = Play.Load(1);
+        DungeonGeneration generation = Play.Find<DungeonGeneration>();
+        Room starter = player.room;
+        Room next = generation.currentRooms[2];
+        Room newest = generation.currentRooms[3];
+
+        Play.WalkOn();
+
+        Assert.True(starter.currentExit.used);
+        Assert.Same(next, player.room);
+        Assert.True(player.toCenter);
+        Assert.NotSame(newest, generation.currentRooms[3]);
+        Assert.True(Vector3.Distance(newest.currentExit.transform.position, generation.currentRooms[3].currentEntrance.transform.position) < 0.001f);
+
+        Play.Until(() => player.room != next, 3000);
+        Assert.False(starter.gameObject.activeSelf);
+        Play.Until(() => player.room != newest, 3000);
+
+        Assert.False(next.gameObject.activeSelf);
+        Assert.Same(generation.roomPool, next.transform.parent);
+        Assert.All(next.entrances, entrance => Assert.False(entrance.used));
+        Assert.All(next.spawnpoints, point => Assert.False(point.used));
+    }
+
+    [Fact]
+    public void NewRoomsGetEnemiesTwoLevelsBelowThePlayerOnTheirFreeSpawnPoints()
+    {
+        Player player = Play.Load(5, 0, 2);
+        DungeonGeneration generation = Play.Find<DungeonGeneration>();
+        Color[] colours = { Color.blue, Color.red, Color.yellow };
+
+        Assert.All(generation.currentRooms[3].enemies, enemy => Assert.Equal(1, enemy.level));
+        player.level = 7;
+        Play.WalkOn();
+        Play.Frames(1);
+
+        Assert.Equal(2, generation.currentRooms[3].enemies.Count);
+        Assert.NotEqual(generation.currentRooms[3].enemies[0].element, generation.currentRooms[3].enemies[1].element);
+
+        foreach (Enemy enemy in generation.currentRooms[3].enemies)
+        {
+            Assert.Equal(5, enemy.level);
+            Assert.Equal(colours[(int)enemy.element], enemy.meshRenderer.materials[enemy.changeMaterialIndex].GetColor("_NewColor"));
+        }
+    }
+
+    [Fact]
+    public void EPicksANewExitThatIsNeverTheEntrance()
+    {
+        Play.Load(3, 0, 4);
+        Room room = Play.WalkOn().room;
+        HashSet<Entrance> exits = new HashSet<Entrance>();
+
+        for (int i = 0; i < 20; i++)
+        {
+            Input.Press(KeyCode.E);
+            Play.Frames(1);
+            Assert.NotSame(room.currentEntrance, room.currentExit);
+            exits.Add(room.currentExit);
+        }
+
+        Assert.Equal(3, exits.Count);
+    }
 }

@@ -6,11 +6,8 @@ public class GameStartTests
     [Fact]
     public void SceneStartsWithThreeJoinedRoomsAndTheirEnemies()
     {
-        Play.Load(1);
-        Play.Frames(1);
-
+        Player player = Play.Load(1);
         DungeonGeneration generation = Play.Find<DungeonGeneration>();
-        Player player = Play.Find<Player>();
         int rooms = 0;
         int corridors = 0;
 

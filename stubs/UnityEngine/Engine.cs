@@ -15,17 +15,33 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(GameObject target, float due)> destroys = new List<(GameObject, float)>();
         internal static float clock;
+        internal static bool running;
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// A scene load asked for between frames, Start on what is new, Update on everything, then
-        /// triggers, animation events, destroys and a scene load asked for during the frame.
+        /// Start on what is new, Update on everything, then triggers, animation events, destroys
+        /// and a scene load.
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
+            running = true;
+
+            try
+            {
+                Frame(deltaTime);
+            }
+            finally
+            {
+                running = false;
+            }
+
             SceneManager.LoadPending();
+        }
+
+        static void Frame(float deltaTime)
+        {
             Time.deltaTime = deltaTime;
             clock += deltaTime;
             Input.NextFrame();
@@ -71,7 +87,6 @@ namespace UnityEngine
             }
 
             objects.RemoveAll(o => o.destroyed);
-            SceneManager.LoadPending();
         }
 
         /// <summary>

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
         /// <summary>
@@ -29,7 +28,7 @@ namespace UnityEngine
                 Vector3 half = Vector3.Scale(size, transform.lossyScale) * 0.5f;
                 Quaternion turn = transform.rotation;
 
-                return new Bounds(transform.TransformPoint(center), Abs(turn * new Vector3(half.x, 0, 0)) + Abs(turn * new Vector3(0, half.y, 0)) + Abs(turn * new Vector3(0, 0, half.z)));
+                return new Bounds(transform.position, Abs(turn * new Vector3(half.x, 0, 0)) + Abs(turn * new Vector3(0, half.y, 0)) + Abs(turn * new Vector3(0, 0, half.z)));
             }
         }
 
@@ -45,8 +44,8 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public Vector3 center;
-        public float height = 2;
-        public float radius = 0.5f;
+        public float height;
+        public float radius;
 
         public bool isGrounded { get; private set; }
 

@@ -19,12 +19,16 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Loads the scene at the end of this frame, or at the start of the next one when called
-        /// between frames.
+        /// Loads the scene at the end of the frame; the host, between frames, loads it at once.
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
             pending = sceneBuildIndex;
+
+            if (!Engine.running)
+            {
+                LoadPending();
+            }
         }
 
         internal static void LoadPending()
