@@ -123,7 +123,7 @@ namespace UnityEngine
 
         static bool Running(MonoBehaviour behaviour)
         {
-            return behaviour.enabled && behaviour.gameObject.activeInHierarchy && !behaviour.gameObject.destroyed;
+            return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         static void Remove(GameObject target)
