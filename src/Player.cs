@@ -85,14 +85,14 @@ public class Player : Entity
     {
         base.Attack();
 
-        // Default hit is damage times weapon damage; a matching element swaps it for damage * 2,
-        // not weapon-scaled.
-        float damageToEntity = damage * weapon.damage;
-
-        Color damageToColor = Color.white;
-
         for (int i = 0; i < room.enemies.Count; i++)
         {
+            // Default hit is damage times weapon damage; a matching element swaps it for damage * 2,
+            // not weapon-scaled.
+            float damageToEntity = damage * weapon.damage;
+
+            Color damageToColor = Color.white;
+
             if (Vector3.Distance(hitbox.bounds.ClosestPoint(room.enemies[i].transform.position), room.enemies[i].hitbox.bounds.ClosestPoint(transform.position)) < weapon.attackRange || ((room.enemies[i].isBoss) && (Vector3.Distance(hitbox.bounds.ClosestPoint(room.enemies[i].transform.position), room.enemies[i].hitbox.bounds.ClosestPoint(transform.position)) < weapon.attackRange + 0.5f)))
             {
                 if (elementOn)
@@ -101,8 +101,6 @@ public class Player : Entity
                     // while the player holds a soul of their own element.
                     if (room.enemies[i].element == Enums.Element.fire && element == Enums.Element.water && waterCount > 0)
                     {
-                        // Once set by one enemy, the bonus damage and color carry on to later
-                        // enemies in the same swing.
                         damageToEntity = damage * 2;
 
                         damageToColor = Color.cyan;

@@ -10,7 +10,13 @@ public class Projectile : MonoBehaviour
     private void Update()
     {
         // Turning toward the target every frame is what makes the projectile home; if the target
-        // is destroyed first, the transform is null and this call fails.
+        // is destroyed first, the projectile goes with it.
+        if (target == null)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+
         transform.LookAt(target);
         transform.position += transform.forward * speed * Time.deltaTime;
     }
