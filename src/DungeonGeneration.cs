@@ -75,7 +75,7 @@ public class DungeonGeneration : MonoBehaviour
                 z = oldExit.transform.position.z + newEntrance.transform.localPosition.x;
             } else if (newEntrance.direction == Enums.Direction.south)
             {
-                angle = 00;
+                angle = 0;
 
                 newRoom.direction = Enums.Direction.north;
 

@@ -118,7 +118,7 @@ public class Room : MonoBehaviour
             Enemy enemy = getPrefab.GetComponent<Enemy>();
             // Enemies run two levels below the player, kept within 1 to 10; a level 1 player gets
             // level 1 enemies, a level 15 player gets 10.
-            enemy.level = (int)(player.level - 2);
+            enemy.level = player.level - 2;
 
             enemy.level = Mathf.Clamp(enemy.level, 1, 10);
 
