@@ -332,20 +332,20 @@ public class DungeonGeneration : MonoBehaviour
         // A summon replaces the next room's normal enemies with one boss and is used up at once.
         if (summoned)
         {
-            int ranSoul = Random.Range(0, bossPrefabs.Count);
+            int ranPrefab = Random.Range(0, bossPrefabs.Count);
 
-            GameObject soul = bossPrefabs[ranSoul];
+            GameObject prefab = bossPrefabs[ranPrefab];
 
-            room.SpawnBoss(soul, bossElement, bossLevel);
+            room.SpawnBoss(prefab, bossElement, bossLevel);
 
             summoned = false;
         } else
         {
-            int ranSoul = Random.Range(0, enemyPrefabs.Count);
+            int ranPrefab = Random.Range(0, enemyPrefabs.Count);
 
-            GameObject soul = enemyPrefabs[ranSoul];
+            GameObject prefab = enemyPrefabs[ranPrefab];
 
-            room.SpawnEnemies(soul, 3);
+            room.SpawnEnemies(prefab, 3);
         }
     }
 
